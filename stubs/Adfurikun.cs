@@ -1,6 +1,6 @@
 // Plain stand-in for the ad SDK (banners, interstitials, reward videos). Nothing is shown: each
 // call prints what the SDK would do, and the callbacks arrive as the SDK sends them. Banners live
-// outside the scenes, as the SDK's native views do.
+// outside the scenes, as the SDK's native views do, and so does a showing interstitial.
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
@@ -15,8 +15,8 @@ public class AdfurikunUtility : MonoBehaviour
 	public enum AdSize { W320_H50 }
 
 	static readonly List<string> banners = new List<string>();
-	GameObject intersReceiver;
-	int intersSlot;
+	static GameObject intersReceiver;
+	static int intersSlot;
 
 	public void addCustomSizeAd(string appID, int left, int top, AdSize size, AdfurikunBannerAd.AndroidTransition transition, bool autoShow)
 	{
@@ -34,7 +34,7 @@ public class AdfurikunUtility : MonoBehaviour
 		Engine.Print($"[interstitial {slot}] shown");
 		intersReceiver = receiver;
 		intersSlot = slot;
-		Invoke("cancelIntersAd", 1.0f);
+		Engine.Schedule(1.0f, null, () => cancelIntersAd());
 	}
 
 	public void cancelIntersAd()

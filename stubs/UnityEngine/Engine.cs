@@ -44,7 +44,7 @@ namespace UnityEngine
 			string name = pendingScene;
 			pendingScene = null;
 			foreach (var o in objects.Where(o => o.transform.parent == null).ToList()) Object.Destroy(o);
-			timers.RemoveAll(t => t.owner != null && t.owner.destroyed);
+			timers.RemoveAll(t => t.owner?.destroyed == true);
 			contacts.Clear();
 			building = true;
 			builders[name]();
@@ -91,7 +91,8 @@ namespace UnityEngine
 			try {
 				m.Invoke(c, m.GetParameters().Length == 0 ? null : args);
 			} catch (TargetInvocationException e) {
-				throw e.InnerException;
+				// As in Unity, a script's exception ends that call only and is logged.
+				Print($"[exception] {c.GetType().Name}.{method}: {e.InnerException.GetType().Name} {e.InnerException.StackTrace.Split('\n')[0].Trim()}");
 			}
 			return true;
 		}
@@ -134,7 +135,7 @@ namespace UnityEngine
 			}
 			foreach (var t in timers.Where(t => t.due <= Time.time).OrderBy(t => t.due).ToList()) {
 				timers.Remove(t);
-				if (t.owner == null || !t.owner.destroyed) t.action();
+				if (t.owner?.destroyed != true) t.action();
 			}
 			Input.keysDown.Clear();
 			if (pendingScene != null) ApplySceneLoad();
