@@ -20,7 +20,7 @@ namespace UnityEngine
 			GameObject copy = Clone(source, null, map);
 			copy.name = source.name + "(Clone)";
 			foreach (var pair in map.ToList()) {
-				if (pair.Key is Component from) CopyFields(from, (Component)pair.Value, map);
+				if (pair.Key is Component from && !(from is Transform)) CopyFields(from, (Component)pair.Value, map);
 			}
 			copy.transform.position = source.transform.position;
 			if (copy.activeInHierarchy) Engine.Awaken(copy);
