@@ -2,6 +2,7 @@
 // helper: each tween is a component on its target, moved by the engine's frame loop.
 using System;
 using System.Collections;
+using System.Linq;
 using UnityEngine;
 
 public delegate void iTweenAction(GameObject target, Hashtable args);
@@ -17,6 +18,7 @@ public class iTween : MonoBehaviour
 	EaseType ease;
 	LoopType loop;
 	bool begun;
+	string kind;
 	Func<Action<float>> begin;
 
 	public static Hashtable Hash(params object[] args)
@@ -32,10 +34,11 @@ public class iTween : MonoBehaviour
 	}
 
 	/// <summary>Adds the tween; begin captures the start values when the delay is over.</summary>
-	static void Launch(GameObject target, Hashtable args, Func<Action<float>> begin)
+	static void Launch(GameObject target, Hashtable args, Func<Action<float>> begin, string kind = null)
 	{
 		var tween = target.AddComponent<iTween>();
 		tween.begin = begin;
+		tween.kind = kind;
 		tween.delay = Get(args, "delay", 0);
 		tween.duration = Get(args, "time", 1);
 		tween.ease = args.Contains("easetype") ? (EaseType)args["easetype"] : EaseType.linear;
@@ -65,7 +68,7 @@ public class iTween : MonoBehaviour
 		bool local = args.Contains("islocal") && (bool)args["islocal"];
 		Launch(target, args, () => local
 			? Between(tr.localPosition, Target(args, tr.localPosition), v => tr.localPosition = v)
-			: Between(tr.position, Target(args, tr.position), v => tr.position = v));
+			: Between(tr.position, Target(args, tr.position), v => tr.position = v), "MoveTo");
 	}
 
 	public static void MoveAdd(GameObject target, Hashtable args)
@@ -77,7 +80,7 @@ public class iTween : MonoBehaviour
 	public static void ScaleTo(GameObject target, Hashtable args)
 	{
 		Transform tr = target.transform;
-		Launch(target, args, () => Between(tr.localScale, (Vector3)args["scale"], v => tr.localScale = v));
+		Launch(target, args, () => Between(tr.localScale, (Vector3)args["scale"], v => tr.localScale = v), "ScaleTo");
 	}
 
 	public static void ScaleTo(GameObject target, Vector3 scale, float time)
@@ -115,6 +118,10 @@ public class iTween : MonoBehaviour
 		if (elapsed < delay) return;
 		if (!begun) {
 			begun = true;
+			// A move or scale that starts stops the running one of its kind on the object.
+			foreach (var other in gameObject.components.OfType<iTween>().ToList()) {
+				if (other != this && other.begun && kind != null && other.kind == kind) Destroy(other);
+			}
 			apply = begin();
 		}
 		float t = duration <= 0 ? 1 : (elapsed - delay) / duration;

@@ -25,14 +25,14 @@ public abstract class GameTest
 	}
 
 	/// <summary>
-	/// Loads a level and runs its first frame; given saved prefs (key=value, space-separated),
+	/// Loads a level and runs its first frame; given saved prefs (key=value lines),
 	/// the app starts anew on them first.
 	/// </summary>
-	protected void Load(string level, string prefs = null)
+	protected void Load(string level, params string[] prefs)
 	{
-		if (prefs != null) {
+		if (prefs.Length > 0) {
 			Engine.Reset(DataDir);
-			File.WriteAllText(Path.Combine(DataDir, "prefs.txt"), prefs.Replace(' ', '\n'));
+			File.WriteAllLines(Path.Combine(DataDir, "prefs.txt"), prefs);
 		}
 		MadLevel.LoadLevelByName(level);
 		Engine.Run(0);

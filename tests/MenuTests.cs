@@ -109,7 +109,7 @@ public class MenuTests : GameTest
 	{
 		Load("Level Select", "NUMOFALLCLEAR=17");
 		Assert.False(Obj("Canvas/ReviewButton").activeSelf);
-		Load("Level Select", "NUMOFALLCLEAR=18 ISREVIEWED=1");
+		Load("Level Select", "NUMOFALLCLEAR=18", "ISREVIEWED=1");
 		Assert.False(Obj("Canvas/ReviewButton").activeSelf);
 		Load("Level Select", "NUMOFALLCLEAR=18");
 		Assert.True(Obj("Canvas/ReviewButton").activeSelf);
