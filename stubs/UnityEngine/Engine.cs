@@ -88,8 +88,13 @@ namespace UnityEngine
 		{
 			var m = FindMethod(c.GetType(), method, args.Length) ?? (args.Length == 1 ? FindMethod(c.GetType(), method, 0) : null);
 			if (m == null) return false;
+			var parameters = m.GetParameters();
+			// A typed number reaches a float or int parameter as that type.
+			if (parameters.Length == 1 && args[0] is IConvertible && parameters[0].ParameterType.IsPrimitive) {
+				args = new[] { Convert.ChangeType(args[0], parameters[0].ParameterType) };
+			}
 			try {
-				m.Invoke(c, m.GetParameters().Length == 0 ? null : args);
+				m.Invoke(c, parameters.Length == 0 ? null : args);
 			} catch (TargetInvocationException e) {
 				// As in Unity, a script's exception ends that call only and is logged.
 				Print($"[exception] {c.GetType().Name}.{method}: {e.InnerException.GetType().Name} {e.InnerException.StackTrace.Split('\n')[0].Trim()}");
