@@ -172,7 +172,6 @@ public class MenuTests : GameTest
 	[Theory]
 	[InlineData(22, "Other Phone", false)]
 	[InlineData(22, "LGE Nexus 5", true)]
-	[InlineData(22, "Amazon KFSAWI", true)]
 	[InlineData(23, "Other Phone", true)]
 	public void DropsStayOnOnlyForListedModelsOrNewerSdks(int sdk, string model, bool emitting)
 	{

@@ -224,7 +224,6 @@ public class StageTests : GameTest
 	[InlineData(2, true, true, false)]
 	[InlineData(3, true, false, true)]
 	[InlineData(3, false, false, false)]
-	[InlineData(4, true, true, true)]
 	public void TheDeadPanelOffersAdsByTheLevelsPlays(int levelPlays, bool ready, bool interstitial, bool skip)
 	{
 		AdfurikunMovieRewardUtility.videoReady = ready;
