@@ -15,6 +15,7 @@ public class AdfurikunUtility : MonoBehaviour
 	public enum AdSize { W320_H50 }
 
 	static readonly List<string> banners = new List<string>();
+	static bool intersShowing;
 	static GameObject intersReceiver;
 	static int intersSlot;
 
@@ -32,6 +33,7 @@ public class AdfurikunUtility : MonoBehaviour
 	public void showIntersAd(GameObject receiver, int slot)
 	{
 		Engine.Print($"[interstitial {slot}] shown");
+		intersShowing = true;
 		intersReceiver = receiver;
 		intersSlot = slot;
 		Engine.Schedule(1.0f, null, () => cancelIntersAd());
@@ -39,11 +41,10 @@ public class AdfurikunUtility : MonoBehaviour
 
 	public void cancelIntersAd()
 	{
-		if (intersReceiver == null) return;
+		if (!intersShowing) return;
+		intersShowing = false;
 		Engine.Print($"[interstitial {intersSlot}] closed");
-		GameObject receiver = intersReceiver;
-		intersReceiver = null;
-		Engine.SendMessage(receiver, "AdfurikunIntersAdClose", intersSlot);
+		if (intersReceiver != null) Engine.SendMessage(intersReceiver, "AdfurikunIntersAdClose", intersSlot);
 	}
 }
 

@@ -146,17 +146,20 @@ namespace UnityEngine
 			if (pendingScene != null) ApplySceneLoad();
 		}
 
-		/// <summary>Runs frames for that many seconds of real time.</summary>
+		/// <summary>
+		/// Runs frames for that many seconds of real time; the last frame starts at the end, so
+		/// whatever is due by then has run.
+		/// </summary>
 		public static void Run(float seconds)
 		{
 			double end = clock.Elapsed.TotalSeconds + seconds;
-			do {
-				double next = clock.Elapsed.TotalSeconds + 1.0 / 60;
+			while (true) {
+				double next = Math.Min(clock.Elapsed.TotalSeconds + 1.0 / 60, end);
 				Frame();
-				if (QuitRequested) return;
-				int wait = (int)((next - clock.Elapsed.TotalSeconds) * 1000);
+				if (QuitRequested || Time.time >= end) return;
+				int wait = (int)Math.Ceiling((next - clock.Elapsed.TotalSeconds) * 1000);
 				if (wait > 0) Thread.Sleep(wait);
-			} while (clock.Elapsed.TotalSeconds < end);
+			}
 		}
 
 		/// <summary>The object at a path (or of a name), inactive ones included, active ones first.</summary>
