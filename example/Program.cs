@@ -98,8 +98,10 @@ public static class Program
 		string line = $"{path}: active {go.activeInHierarchy}, position {go.transform.position}";
 		var text = Engine.Existing<Text>(go);
 		var image = Engine.Existing<Image>(go);
+		var sprite = Engine.Existing<SpriteRenderer>(go);
 		if (text != null) line += $", text \"{text.text}\", colour {text.color}";
 		else if (image != null) line += $", colour {image.color}";
+		if (sprite != null) line += $", sprite {sprite.sprite?.name}, colour {sprite.color}";
 		Engine.Print(line);
 	}
 }
