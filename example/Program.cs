@@ -23,6 +23,8 @@ public static class Program
 	{
 		string sdk = Environment.GetEnvironmentVariable("ANDROID_SDK");
 		Engine.Configure(dataDir, Environment.GetEnvironmentVariable("DEVICE_MODEL"), sdk == null ? 28 : int.Parse(sdk));
+		// The game's show build (SaveDataManager.TGS_VER), chosen at start as the build would be.
+		SaveDataManager.TGS_VER = Environment.GetEnvironmentVariable("TGS_VER") == "1";
 		Scenes.Register();
 		MadLevel.LoadLevelByName("Splash");
 		Engine.Run(0);
