@@ -24,7 +24,6 @@ namespace UnityEngine
 
 		/// <summary>Everything the game printed, for the tests to read.</summary>
 		public static readonly List<string> Output = new List<string>();
-		public static string SceneName { get; private set; }
 		public static bool QuitRequested;
 
 		public static void Print(string line)
@@ -49,7 +48,6 @@ namespace UnityEngine
 			building = true;
 			builders[name]();
 			building = false;
-			SceneName = name;
 			Print("[scene] " + name);
 			foreach (var o in objects.Where(o => o.transform.parent == null).ToList()) {
 				if (o.activeInHierarchy) Awaken(o);
