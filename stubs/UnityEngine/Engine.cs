@@ -81,11 +81,11 @@ namespace UnityEngine
 			return null;
 		}
 
-		/// <summary>Calls a message on one component; returns false when it has no such method.</summary>
-		internal static bool SendTo(Component c, string method, params object[] args)
+		/// <summary>Calls a message on one component, when it has such a method.</summary>
+		internal static void SendTo(Component c, string method, params object[] args)
 		{
 			var m = FindMethod(c.GetType(), method, args.Length) ?? (args.Length == 1 ? FindMethod(c.GetType(), method, 0) : null);
-			if (m == null) return false;
+			if (m == null) return;
 			var parameters = m.GetParameters();
 			// A typed number reaches a float or int parameter as that type.
 			if (parameters.Length == 1 && args[0] is IConvertible && parameters[0].ParameterType.IsPrimitive) {
@@ -97,7 +97,6 @@ namespace UnityEngine
 				// As in Unity, a script's exception ends that call only and is logged.
 				Print($"[exception] {c.GetType().Name}.{method}: {e.InnerException.GetType().Name} {e.InnerException.StackTrace.Split('\n')[0].Trim()}");
 			}
-			return true;
 		}
 
 		/// <summary>Calls the method on every component of the object that has it.</summary>
