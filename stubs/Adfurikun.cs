@@ -16,6 +16,7 @@ public class AdfurikunUtility : MonoBehaviour
 
 	static readonly List<string> banners = new List<string>();
 	static bool intersShowing;
+	static int intersShown;
 	static GameObject intersReceiver;
 	static int intersSlot;
 
@@ -36,7 +37,8 @@ public class AdfurikunUtility : MonoBehaviour
 		intersShowing = true;
 		intersReceiver = receiver;
 		intersSlot = slot;
-		Engine.Schedule(1.0f, null, () => cancelIntersAd());
+		int shown = ++intersShown;
+		Engine.Schedule(1.0f, null, () => { if (shown == intersShown) cancelIntersAd(); });
 	}
 
 	public void cancelIntersAd()
