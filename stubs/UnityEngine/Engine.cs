@@ -151,9 +151,9 @@ namespace UnityEngine
 		{
 			double end = clock.Elapsed.TotalSeconds + seconds;
 			while (true) {
-				double next = Math.Min(clock.Elapsed.TotalSeconds + 1.0 / 60, end);
+				double start = clock.Elapsed.TotalSeconds, next = Math.Min(start + 1.0 / 60, end);
 				Frame();
-				if (QuitRequested || Time.time >= end) return;
+				if (QuitRequested || start >= end) return;
 				int wait = (int)Math.Ceiling((next - clock.Elapsed.TotalSeconds) * 1000);
 				if (wait > 0) Thread.Sleep(wait);
 			}
