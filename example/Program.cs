@@ -89,9 +89,13 @@ public static class Program
 
 	static void Icon(string levelName)
 	{
+		var manager = UnityEngine.Object.FindObjectOfType<LevelSerectManagerScript>();
+		var level = MadLevel.activeConfiguration.FindLevelByName(levelName);
+		if (manager == null) throw new ArgumentException("icon works on Level Select only");
+		if (level == null) throw new ArgumentException("no level named " + levelName);
 		var icon = new GameObject("Icon " + levelName).AddComponent<MadLevelIcon>();
-		icon.level = MadLevel.activeConfiguration.FindLevelByName(levelName);
-		Engine.SendMessage(UnityEngine.Object.FindObjectOfType<LevelSerectManagerScript>().gameObject, "OnLevelLoad", icon);
+		icon.level = level;
+		Engine.SendMessage(manager.gameObject, "OnLevelLoad", icon);
 	}
 
 	static void Show(string path)

@@ -136,6 +136,9 @@ public static class Scenes
 
 	static void Title()
 	{
+		// Made first so that it wakes first: on the show build its Awake wipes the save before
+		// the save manager reads it.
+		var titleManager = Make("TitleManager");
 		var stageBase = Base(out var save, out var bgm);
 		var canvas = Make("Canvas");
 		var prize = Make("PrizeButton", canvas);
@@ -145,7 +148,7 @@ public static class Scenes
 		var debugText = Make("DebugText", canvas, false);
 		debugText.AddComponent<Text>();
 
-		var title = Add<TitleManagerScript>("TitleManager");
+		var title = titleManager.AddComponent<TitleManagerScript>();
 		title.canvas = canvas;
 		title.saveData = save.gameObject;
 		title.logo = Make("Logo", canvas);
@@ -164,7 +167,6 @@ public static class Scenes
 		}
 		Fill(title);
 
-		Fill(Add<TitleCallScript>("TitleCall"));
 		Add<TitleDuckScript>("TitleDuck").transform.localPosition = new Vector3(-3, -4, 0);
 		Add<TitleCoDuckyScript>("TitleCoDucky").transform.localPosition = new Vector3(3, -4, 0);
 		Add<UrawazaButtonScript>("UrawazaButton", canvas).titleManager = title.gameObject;

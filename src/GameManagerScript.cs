@@ -378,9 +378,9 @@ public class GameManagerScript : MonoBehaviour {
 		// or the fail list depending on the state.
 		twit = "◆";
 		if(gameState == GAME_STATE.CLEARED){
-	    	twit += "お水のパズル a[Q]ua (アキュア) " + MadLevel.currentLevelName + string.Empty + additionalMesClear[UnityEngine.Random.Range(0,additionalMesClear.GetUpperBound(0))] + " \n\nダウンロード: http://download.example/aQua　\n\n#Puzzle_aQua \n";
+	    	twit += "お水のパズル a[Q]ua (アキュア) " + MadLevel.currentLevelName + string.Empty + additionalMesClear[UnityEngine.Random.Range(0,additionalMesClear.Length)] + " \n\nダウンロード: http://download.example/aQua　\n\n#Puzzle_aQua \n";
 		}else{
-	    	twit += "お水のパズル a[Q]ua (アキュア) " + MadLevel.currentLevelName + string.Empty + additionalMesDead[UnityEngine.Random.Range(0,additionalMesDead.GetUpperBound(0))] + " \n\nダウンロード: http://download.example/aQua　\n\n#Puzzle_aQua \n";
+	    	twit += "お水のパズル a[Q]ua (アキュア) " + MadLevel.currentLevelName + string.Empty + additionalMesDead[UnityEngine.Random.Range(0,additionalMesDead.Length)] + " \n\nダウンロード: http://download.example/aQua　\n\n#Puzzle_aQua \n";
 		}
 		// Shares the screenshot that CaptureSS wrote into persistentDataPath.
 		SocialConnector.SocialConnector.Share(twit,string.Empty,Application.persistentDataPath +"/image.png");

@@ -13,7 +13,7 @@ using Xunit;
 /// </summary>
 public abstract class GameTest
 {
-	protected readonly string DataDir = Path.Combine(Path.GetTempPath(), "aqua-test-" + Guid.NewGuid().ToString("N"));
+	protected readonly string DataDir = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
 
 	protected GameTest()
 	{

@@ -37,7 +37,7 @@ public class MenuTests : GameTest
 		Do("wait 0.3");
 		Assert.True(Printed("titleVoice1"));
 		Do("wait 4.5");
-		Assert.True(Printed("titleVoice2") && Printed("titleVoice3"));
+		Assert.All(new[] { "titleVoice1", "titleVoice2", "titleVoice3" }, voice => Assert.Equal(1, Count(voice)));
 		Assert.True(Printed("[music] titleBGM volume 1 looped"));
 		Do("wait 1.5");
 		Assert.Contains(Enumerable.Range(0, 49), i => Obj("fishLeft" + i + "(Clone)") != null);
@@ -64,6 +64,16 @@ public class MenuTests : GameTest
 		Assert.False(Obj("Canvas").activeSelf);
 		Assert.NotNull(Obj("whiteOutPrefab(Clone)"));
 		Do("wait 1.5");
+		Assert.True(Printed("[scene] How To Play"));
+	}
+
+	[Fact]
+	public void TheShowBuildTitleStartsAfreshEveryTime()
+	{
+		SaveDataManager.TGS_VER = true;
+		Load("Title", "NUMOFALLPLAY=5", "NUMOFCOIN=500");
+		Assert.Equal(0, Script<SaveDataManager>().numOfCoin);
+		Do("press TitleManager PushPLayButton", "wait 2.1");
 		Assert.True(Printed("[scene] How To Play"));
 	}
 

@@ -258,6 +258,9 @@ public class StageTests : GameTest
 		int before = Coins;
 		Do("wait 1.1", "press StageBase/GameManager PushPicShareButton", "wait 1.1");
 		Assert.Equal(before + bonus, Coins);
+		UnityEngine.Random.Seed(1);
+		for (int i = 0; i < 400; i++) Do("press StageBase/GameManager PushPicShareButton");
+		Assert.True(Printed("Stage 1をクリア！\n(.•ө•.) やったﾋﾟﾖ！"));
 		Assert.False(Part("picShareButtonText").activeSelf);
 	}
 
