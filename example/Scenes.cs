@@ -139,7 +139,7 @@ public static class Scenes
 		// Made first so that it wakes first: on the show build its Awake wipes the save before
 		// the save manager reads it.
 		var titleManager = Make("TitleManager");
-		var stageBase = Base(out var save, out var bgm);
+		Base(out var save, out var bgm);
 		var canvas = Make("Canvas");
 		var prize = Make("PrizeButton", canvas);
 		var shop = Shop(canvas, save, Make("Star", prize));
