@@ -30,8 +30,12 @@ public class DragManager : MonoBehaviour
             this.isMoving = true;
             LPFixtureBox lpFixtureBox = this.stopper.GetComponent<LPFixtureBox>();
             // The fixture is removed so the block has no physics body while dragging;
-            // createStopper adds it back on release.
-            lpFixtureBox.Delete();
+            // createStopper adds it back on release. A press within 0.2 s of a release finds it
+            // already gone.
+            if (lpFixtureBox != null)
+            {
+                lpFixtureBox.Delete();
+            }
             this.screenPoint = Camera.main.WorldToScreenPoint(this.gameObject.transform.position);
             float x = Input.mousePosition.x;
             float y = Input.mousePosition.y;

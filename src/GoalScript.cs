@@ -42,11 +42,11 @@ public class GoalScript : MonoBehaviour {
 
             // DateTime取得-第三者基準時刻、TimeSpan時刻間の経過時間
             System.TimeSpan timeSpan = System.DateTime.UtcNow - goalDateTime;
-            // TimeSpan.ToString gives "hh:mm:ss.fffffff", so element [2] is the seconds with the
-            // fraction. For example, 00:00:02.5 gives "02.5", and 2.5 / 4 fills the circle to
-            // 0.625.
+            // TimeSpan.ToString gives "hh:mm:ss.fffffff" in every locale, so element [2] is the
+            // seconds with the fraction, read with the invariant decimal point. For example,
+            // 00:00:02.5 gives "02.5", and 2.5 / 4 fills the circle to 0.625.
             string[] elapsedTimeArry = timeSpan.ToString().Split(':'); //くそダサいけど、分と秒を取得
-            countCircle.GetComponent<Image>().fillAmount = float.Parse(elapsedTimeArry[2]) / 4;
+            countCircle.GetComponent<Image>().fillAmount = float.Parse(elapsedTimeArry[2], System.Globalization.CultureInfo.InvariantCulture) / 4;
         }
     }
 

@@ -16,6 +16,7 @@ public class LiquidumManager : MonoBehaviour {
         // 特定の機種、OSバージョンから対象を外すように処理する
         AndroidJavaClass version = new AndroidJavaClass("android.os.Build$VERSION");
         int SDK_INT = version.GetStatic<int>("SDK_INT");
+        version.Dispose();
         // On API 23 and up, emission always stays on.
         if(SDK_INT <= 22) {
             // Exact, case-sensitive match on SystemInfo.deviceModel ("maker model"). Listed models

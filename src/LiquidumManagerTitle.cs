@@ -20,6 +20,7 @@ public class LiquidumManagerTitle : MonoBehaviour {
         AndroidJavaClass version = new AndroidJavaClass("android.os.Build$VERSION");
         // Read before the test check, even though the test branch does not use it.
         int SDK_INT = version.GetStatic<int>("SDK_INT");
+        version.Dispose();
 
         // Test mode takes priority over the version rule. It shows the debug text, stops drip
         // emission (the trail is left as is) and removes the rain, then clears the flag so this

@@ -47,8 +47,13 @@ public class SplashManagerScript : MonoBehaviour {
 				AndroidJavaObject metrics = new AndroidJavaObject("android.util.DisplayMetrics");
 				defaultDisplay.Call("getMetrics", metrics);
 				ScreenDensity = metrics.Get<float>("density");
+				metrics.Dispose();
+				defaultDisplay.Dispose();
 			}
+			windowManager.Dispose();
 		}
+		activity.Dispose();
+		unityPlayerClass.Dispose();
 		
 		// Converts to physical pixels with rounding; at density 2.0 the banner is 640 by 100.
 		AdWidth  = (int)(AdWidth  * ScreenDensity + 0.5f);

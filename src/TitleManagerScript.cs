@@ -299,7 +299,9 @@ public class TitleManagerScript : MonoBehaviour {
         multiStriokeRecognizer.GetComponent<MultiStrokeBehaviour> ().isEnabled = true;
 		MultiStrokeBehaviour.OnRecognition += this.OnMultiStrokeRecognition;
 
-		// The gesture mode ends by itself after 15 s if nothing is recognised.
+		// The gesture mode ends by itself 15 s after its latest activation if nothing is
+		// recognised; an earlier activation's timer is dropped.
+		CancelInvoke("UrawazaOff");
 		Invoke("UrawazaOff", 15.0f);
 
 	}

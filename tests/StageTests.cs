@@ -56,6 +56,10 @@ public class StageTests : GameTest
 		Do("wait 0.2");
 		Assert.Equal(0.18f, stopper.GetComponent<LPFixtureBox>().Size.x);
 		Assert.True(Printed("[physics] Stopper body initialised"));
+		// A second press before the stopper is rebuilt finds no fixture to remove.
+		Do("drag StageData/Block 96 48", "drag StageData/Block 96 48", "wait 0.3");
+		Assert.False(Printed("[exception]"));
+		Assert.NotNull(Engine.Existing<LPFixtureBox>(stopper));
 	}
 
 	[Fact]
@@ -117,9 +121,12 @@ public class StageTests : GameTest
 		Load("Stage 1");
 		Do("enter StageData/ducky StageData/goal", "wait 1.5", "exit StageData/ducky StageData/goal");
 		Assert.False(Obj("StageBase/OffForEdit/Canvas/CountCircleBase").activeSelf);
+		// The circle fills from the new entry, also where the decimal separator is a comma.
+		System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
 		Do("enter StageData/ducky StageData/goal", "wait 0.8");
 		Assert.Equal(1, Count("countVoice1"));
 		Assert.False(Printed("countVoice2"));
+		Assert.InRange(Obj("StageBase/OffForEdit/Canvas/CountCircleBase/CountCircle").GetComponent<Image>().fillAmount, 0.19f, 0.3f);
 		Do("wait 0.4");
 		Assert.Equal(2, Count("countVoice1"));
 	}

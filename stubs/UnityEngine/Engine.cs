@@ -14,7 +14,7 @@ namespace UnityEngine
 	public static class Engine
 	{
 		internal static readonly List<GameObject> objects = new List<GameObject>();
-		static readonly List<(float due, Object owner, Action action)> timers = new List<(float, Object, Action)>();
+		static readonly List<(float due, Object owner, Action action, string method)> timers = new List<(float, Object, Action, string)>();
 		static readonly List<(GameObject a, GameObject b)> contacts = new List<(GameObject, GameObject)>();
 		static readonly Dictionary<string, Action> builders = new Dictionary<string, Action>();
 		static readonly Stopwatch clock = Stopwatch.StartNew();
@@ -109,9 +109,15 @@ namespace UnityEngine
 			}
 		}
 
-		internal static void Schedule(float seconds, Object owner, Action action)
+		internal static void Schedule(float seconds, Object owner, Action action, string method = null)
 		{
-			timers.Add(((float)clock.Elapsed.TotalSeconds + seconds, owner, action));
+			timers.Add(((float)clock.Elapsed.TotalSeconds + seconds, owner, action, method));
+		}
+
+		/// <summary>Drops the owner's pending Invokes of that method.</summary>
+		internal static void CancelInvoke(Object owner, string method)
+		{
+			timers.RemoveAll(t => ReferenceEquals(t.owner, owner) && t.method == method);
 		}
 
 		// ---- the frame loop ----

@@ -226,7 +226,12 @@ namespace UnityEngine
 	{
 		public void Invoke(string methodName, float time)
 		{
-			Engine.Schedule(time, this, () => Engine.SendTo(this, methodName));
+			Engine.Schedule(time, this, () => Engine.SendTo(this, methodName), methodName);
+		}
+
+		public void CancelInvoke(string methodName)
+		{
+			Engine.CancelInvoke(this, methodName);
 		}
 
 		public void SendMessage(string methodName, object value = null)

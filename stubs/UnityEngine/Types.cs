@@ -91,7 +91,7 @@ namespace UnityEngine
 	}
 
 	/// <summary>Answers exactly the Java calls the game makes: the SDK level and the display density.</summary>
-	public class AndroidJavaObject
+	public class AndroidJavaObject : IDisposable
 	{
 		protected readonly string className;
 		float density;
@@ -110,6 +110,9 @@ namespace UnityEngine
 		}
 
 		public T Get<T>(string field) { return (T)(object)density; }
+
+		/// <summary>Releases the Java reference; the stand-in holds none.</summary>
+		public void Dispose() { }
 	}
 
 	public class AndroidJavaClass : AndroidJavaObject
