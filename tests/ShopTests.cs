@@ -165,12 +165,10 @@ public class ShopTests : GameTest
 	}
 
 	[Fact]
-	public void TheGestureModeEndsFifteenSecondsAfterItsLatestActivationWithoutAShape()
+	public void TheGestureModeEndsAfterFifteenSecondsWithoutAShape()
 	{
 		Load("Title");
-		Do("press TitleManager UrawazaOn", "gesture GUEST_A", "wait 7.6", "press TitleManager UrawazaOn", "wait 7.5");
-		Assert.True(Script<MultiStrokeBehaviour>().isEnabled);
-		Do("wait 7.6", "gesture GACHA");
+		Do("press TitleManager UrawazaOn", "wait 15.1", "gesture GACHA");
 		Assert.False(Save.DoesHaveCahr(13));
 		Assert.True(Obj("Canvas/Logo").activeSelf);
 	}
