@@ -38,9 +38,9 @@ public class CoDuckyScript : MonoBehaviour
             // The hop rises 0.2 and falls 0.2, so the net y offset is zero and repeated hops do
             // not drift.
             iTweenExtention.SerialPlay(this.gameObject,
-        (iTweenAction)iTween.MoveAdd,
+        iTween.MoveAdd,
         iTween.Hash("y",0.2f,"time",0.3f,"easetype",iTween.EaseType.easeInOutBack),
-        (iTweenAction)iTween.MoveAdd,
+        iTween.MoveAdd,
         iTween.Hash("y",-0.2f,"time",0.8f,"easetype",iTween.EaseType.easeOutBounce));
         
         }

@@ -69,9 +69,9 @@ public class CoinDisplayScript : MonoBehaviour
         if(!this.isAnimeting)
         {
             iTweenExtention.SerialPlay(this.coinBug,
-        (iTweenAction)iTween.MoveAdd,
+        iTween.MoveAdd,
         iTween.Hash("y",20f,"time",0.3f,"easetype",iTween.EaseType.easeInOutBack),
-        (iTweenAction)iTween.MoveAdd,
+        iTween.MoveAdd,
         iTween.Hash("y",-20f,"time",0.8f,"easetype",iTween.EaseType.easeOutBounce));
             this.isAnimeting = true;
             Invoke("setAnimOn",1.2f);
@@ -125,7 +125,7 @@ public class CoinDisplayScript : MonoBehaviour
     private void ShowAddPriceAnim(int val)
     {
        
-            GameObject obj = Instantiate(this.addPricePrefab) as GameObject;
+            GameObject obj = Instantiate(this.addPricePrefab);
             obj.transform.SetParent(this.gameObject.transform);
             obj.transform.localScale = new Vector3(1f, 1f, 1f);
                 // The offset is random so that several popups in quick succession do not overlap

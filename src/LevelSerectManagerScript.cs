@@ -69,7 +69,7 @@ public class LevelSerectManagerScript : MonoBehaviour {
     }
 
     public void DoWhiteOut() {
-        GameObject whiteOut = (GameObject)Instantiate(whiteOutPrefab);
+        GameObject whiteOut = Instantiate(whiteOutPrefab);
         whiteOut.SetActive(true);
         // Removed after 5s if it still exists. This is longer than the 2s delay before any scene
         // load.

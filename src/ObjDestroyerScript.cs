@@ -36,7 +36,7 @@ public class ObjDestroyerScript : MonoBehaviour {
             // アヒルを非表示
             other.gameObject.SetActive(false);
 
-            GameObject deadeffect = (GameObject)Instantiate(deadEffectPrefab);
+            GameObject deadeffect = Instantiate(deadEffectPrefab);
             Vector3 pos = new Vector3(other.gameObject.transform.position.x, other.gameObject.transform.position.y, other.gameObject.transform.position.z);
             // Only positions above y = 10 are moved down by 7, for example 12 becomes 5. Lower
             // positions are used as they are.

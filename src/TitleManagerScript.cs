@@ -195,7 +195,7 @@ public class TitleManagerScript : MonoBehaviour {
 
 	void DoWhiteOut()
 	{
-		GameObject _whiteOut = Instantiate(whiteOutPrefab) as GameObject;
+		GameObject _whiteOut = Instantiate(whiteOutPrefab);
 		_whiteOut.SetActive(true);
 		Destroy(_whiteOut, 5.0f);
 	}
