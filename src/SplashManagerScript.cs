@@ -99,15 +99,15 @@ public class SplashManagerScript : MonoBehaviour {
 		if (MadLevelManager.MadLevel.activeConfiguration.FindLevelByName ("Title") != null) {
 			MadLevelManager.MadLevel.LoadLevelByName ("Title");
 		} else {
-			var group = MadLevelManager.MadLevel.currentGroupName;
+			var groupName = MadLevelManager.MadLevel.currentGroupName;
 			
-			var groupData = MadLevelManager.MadLevel.activeConfiguration.FindGroupByName (group);
+			var group = MadLevelManager.MadLevel.activeConfiguration.FindGroupByName (groupName);
 			
-			var firstLevel = MadLevelManager.MadLevel.activeConfiguration.levels.Where (level => level.groupId == groupData.id && level.type == MadLevelManager.MadLevel.Type.Other).OrderBy (level => level.order);
+			var levels = MadLevelManager.MadLevel.activeConfiguration.levels.Where (level => level.groupId == group.id && level.type == MadLevelManager.MadLevel.Type.Other).OrderBy (level => level.order);
 			
-			var nextLevel = firstLevel.FirstOrDefault ();
-			if (nextLevel != null) {
-				MadLevelManager.MadLevel.LoadLevelByName (nextLevel.name);
+			var firstLevel = levels.FirstOrDefault ();
+			if (firstLevel != null) {
+				MadLevelManager.MadLevel.LoadLevelByName (firstLevel.name);
 			} else {
 				Debug.LogError ("Cannot found level to get back to :-(");
 			}

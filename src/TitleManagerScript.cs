@@ -74,28 +74,28 @@ public class TitleManagerScript : MonoBehaviour {
 		// football stays only on 0..2, a 3/101 chance.
 		int _num = Random.Range (0, 101);
 		if (_num > 2) {
-			LPFixtureCircle _duck3_fcircle = football.GetComponent<LPFixtureCircle>();
-			_duck3_fcircle.Delete();
+			LPFixtureCircle _football_fcircle = football.GetComponent<LPFixtureCircle>();
+			_football_fcircle.Delete();
 			football.SetActive (false);
 		}
 			
 		// The sub stays on 0..10, a 11/101 chance.
 		_num = Random.Range (0, 101);
 		if (_num > 10) {
-			LPFixturePoly _duck3_fp = sub.GetComponent<LPFixturePoly>();
-			_duck3_fp.Delete();
-			LPFixtureCircle _duck3_fcircle = sub.GetComponent<LPFixtureCircle>();
-			_duck3_fcircle.Delete();
+			LPFixturePoly _sub_fp = sub.GetComponent<LPFixturePoly>();
+			_sub_fp.Delete();
+			LPFixtureCircle _sub_fcircle = sub.GetComponent<LPFixtureCircle>();
+			_sub_fcircle.Delete();
 			sub.SetActive (false);
 		}
 
 		// The boat stays on 0..20, a 21/101 chance.
 		_num = Random.Range (0, 101);
 		if (_num > 20) {
-			LPFixturePoly _duck3_fp = boat.GetComponent<LPFixturePoly>();
-			_duck3_fp.Delete();
-			LPFixtureCircle _duck3_fcircle = boat.GetComponent<LPFixtureCircle>();
-			_duck3_fcircle.Delete();
+			LPFixturePoly _boat_fp = boat.GetComponent<LPFixturePoly>();
+			_boat_fp.Delete();
+			LPFixtureCircle _boat_fcircle = boat.GetComponent<LPFixtureCircle>();
+			_boat_fcircle.Delete();
 			boat.SetActive (false);
 		}
 
