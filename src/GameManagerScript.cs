@@ -171,7 +171,7 @@ public class GameManagerScript : MonoBehaviour {
 		// "000" pads the count to three digits, so 7 logs as "(007)".
 		Debug.Log(MadLevel.currentLevelName + " ("+numOfPlay.ToString("000")+")");
 
-		saveData.GetComponent<SaveDataManager>().incNumOAllfPlay();
+		saveData.GetComponent<SaveDataManager>().incNumOfAllPlay();
 		Debug.Log("numOfAllPlay ("+saveData.GetComponent<SaveDataManager>().numOfAllPlay+")");
 		Destroy(whiteIn, 1.5f);
 
@@ -249,7 +249,7 @@ public class GameManagerScript : MonoBehaviour {
 		// Only one interstitial per stage visit. The flag is set in ShowInterAd and never cleared
 		// here, so a reload of the scene resets it.
 		if (!isAlreadyShownInterAd) {
-			saveData.GetComponent<SaveDataManager> ().setInetrADShown (true);
+			saveData.GetComponent<SaveDataManager> ().setInterADShown (true);
 			ShowInterAd ();
 		}
 		LoadLevelSelectScreen ();
@@ -315,7 +315,7 @@ public class GameManagerScript : MonoBehaviour {
 		Invoke ("LoadLevelSelectScreen", 0.5f);
 
 		if (!isAlreadyShownInterAd) {
-			saveData.GetComponent<SaveDataManager> ().setInetrADShown (true);
+			saveData.GetComponent<SaveDataManager> ().setInterADShown (true);
 			Invoke ("ShowInterAd", 0.2f);
 		}
 		if (Analytics.gua != null) {
@@ -328,7 +328,7 @@ public class GameManagerScript : MonoBehaviour {
 		HidePanel ();
 		Invoke ("LoadLevelSelectScreen", 0.5f);
 		if (!isAlreadyShownInterAd) {
-			saveData.GetComponent<SaveDataManager> ().setInetrADShown (true);
+			saveData.GetComponent<SaveDataManager> ().setInterADShown (true);
 			Invoke ("ShowInterAd", 0.2f);
 		}
 		if (Analytics.gua != null) {

@@ -39,7 +39,7 @@ public class HowToPlayScript : MonoBehaviour {
         }
 
         // ゲームスタート回数＋１
-        saveData.GetComponent<SaveDataManager>().incNumOAllfPlay();
+        saveData.GetComponent<SaveDataManager>().incNumOfAllPlay();
 
         // The schedule starts at 0.1s and the sound starts at 0.5s after Start.
         Invoke("playHowTo", 0.1f);

@@ -39,7 +39,7 @@ public class LevelSerectManagerScript : MonoBehaviour {
         isInterADShown = saveData.GetComponent<SaveDataManager>().isInterADShown;
         // The flag is read and then cleared at once. A pending interstitial is only handled on
         // this first return to level select.
-        saveData.GetComponent<SaveDataManager>().setInetrADShown(false);
+        saveData.GetComponent<SaveDataManager>().setInterADShown(false);
 
         // アドフリくん広告格納とヌル
         adfurikun = GameObject.Find("AdfurikunUtility");

@@ -93,10 +93,10 @@ public class SaveDataManager : MonoBehaviour {
 
 
 	/// <summary>
-	/// cheNo must lie in 0..NUM_OF_CHAR-1, otherwise the array index throws.
+	/// charNo must lie in 0..NUM_OF_CHAR-1, otherwise the array index throws.
 	/// </summary>
-	public bool DoesHaveCahr(int cheNo){
-		return isHaveChar [cheNo];
+	public bool DoesHaveChar(int charNo){
+		return isHaveChar [charNo];
 	}
 
 
@@ -133,7 +133,7 @@ public class SaveDataManager : MonoBehaviour {
 		saveGameData ();
 	}
 
-	public void incNumOAllfPlay(){
+	public void incNumOfAllPlay(){
 		numOfAllPlay += 1;
 		saveGameData ();
 
@@ -163,7 +163,7 @@ public class SaveDataManager : MonoBehaviour {
 		saveGameData ();
 	}
 
-    public void setInetrADShown(bool flag){
+    public void setInterADShown(bool flag){
         isInterADShown = flag;
         saveGameData();
     }

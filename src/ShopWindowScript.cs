@@ -60,7 +60,7 @@ public class ShopWindowScript : MonoBehaviour {
             // Resets the red tint a previous pass may have left on an unaffordable coin icon.
             coin.GetComponent<Image>().color = new Color(1, 1, 1, 1);
 			
-			if(saveData.GetComponent<SaveDataManager>().DoesHaveCahr(i)){
+			if(saveData.GetComponent<SaveDataManager>().DoesHaveChar(i)){
 				//Already Item Bought
 				if(saveData.GetComponent<SaveDataManager>().currentDucky == i) {
 					//Current Duck
@@ -131,7 +131,7 @@ public class ShopWindowScript : MonoBehaviour {
 	/// Grants a character without charging coins; does nothing if it is already owned.
 	/// </summary>
 	public void GetItem(int itemNo){
-		if(!saveData.GetComponent<SaveDataManager>().DoesHaveCahr(itemNo)) {
+		if(!saveData.GetComponent<SaveDataManager>().DoesHaveChar(itemNo)) {
 			saveData.GetComponent<SaveDataManager>().GetDuck(itemNo);
 			PlayDuckVoice(itemNo);
 			
@@ -175,7 +175,7 @@ public class ShopWindowScript : MonoBehaviour {
 		
 		GameObject title = itemPanel[buttonNo].transform.Find("HeadlineText").gameObject;
 		
-		if(saveData.GetComponent<SaveDataManager>().DoesHaveCahr(buttonNo) ){
+		if(saveData.GetComponent<SaveDataManager>().DoesHaveChar(buttonNo) ){
 			ChangeDuck (buttonNo);
 			
             if (Analytics.gua != null)

@@ -86,7 +86,7 @@ public class ShopTests : GameTest
 		Do("wait 0.6");
 		Assert.Equal(new Color(0, 0.7f, 1, 1), Obj("Canvas/CoinDisplay/leftPanel").GetComponent<Image>().color);
 		Assert.Equal(499, Save.numOfCoin);
-		Assert.False(Save.DoesHaveCahr(5));
+		Assert.False(Save.DoesHaveChar(5));
 	}
 
 	[Fact]
@@ -126,8 +126,8 @@ public class ShopTests : GameTest
 		Assert.Equal(7, Save.numOfAllPlay);
 		Assert.Equal(3, Save.numOfAllClear);
 		Assert.True(Save.isRaviewd && Save.isInterADShown && !Save.isAndroidTest);
-		Assert.True(Save.DoesHaveCahr(0) && Save.DoesHaveCahr(3));
-		Assert.DoesNotContain(Enumerable.Range(4, 20), Save.DoesHaveCahr);
+		Assert.True(Save.DoesHaveChar(0) && Save.DoesHaveChar(3));
+		Assert.DoesNotContain(Enumerable.Range(4, 20), Save.DoesHaveChar);
 	}
 
 	[Fact]
@@ -141,10 +141,10 @@ public class ShopTests : GameTest
 		Assert.True(Script<MultiStrokeBehaviour>().isEnabled);
 		Do("gesture GUEST_A");
 		Assert.True(Printed("[sound] selectVoice15 0.8"));
-		Assert.True(Save.DoesHaveCahr(15));
+		Assert.True(Save.DoesHaveChar(15));
 		Assert.True(Obj("Canvas/Logo").activeSelf);
 		Do("gesture GUEST_B");
-		Assert.False(Save.DoesHaveCahr(17));
+		Assert.False(Save.DoesHaveChar(17));
 	}
 
 	[Theory]
@@ -158,7 +158,7 @@ public class ShopTests : GameTest
 	{
 		Load("Title");
 		Do("press TitleManager UrawazaOn", "gesture " + shape);
-		Assert.True(Save.DoesHaveCahr(duck));
+		Assert.True(Save.DoesHaveChar(duck));
 		Assert.Equal("SELECT.", Item(duck, "BuyButton/PriceText").GetComponent<Text>().text);
 		Do("press TitleManager UrawazaOn", "gesture " + shape);
 		Assert.Equal(1, Count("selectVoice" + duck + " "));
@@ -169,7 +169,7 @@ public class ShopTests : GameTest
 	{
 		Load("Title");
 		Do("press TitleManager UrawazaOn", "wait 15.1", "gesture GACHA");
-		Assert.False(Save.DoesHaveCahr(13));
+		Assert.False(Save.DoesHaveChar(13));
 		Assert.True(Obj("Canvas/Logo").activeSelf);
 	}
 
