@@ -37,12 +37,10 @@ public class DragManager : MonoBehaviour
                 lpFixtureBox.Delete();
             }
             this.screenPoint = Camera.main.WorldToScreenPoint(this.gameObject.transform.position);
-            float x = Input.mousePosition.x;
-            float y = Input.mousePosition.y;
-            Vector3 position = new Vector3(x, y, this.screenPoint.z);
+            Vector3 position = new Vector3(Input.mousePosition.x, Input.mousePosition.y, this.screenPoint.z);
             // Keeps the offset between the cursor and the block's centre so the block does not
             // jump to the pointer.
-            this.offset = base.transform.position - Camera.main.ScreenToWorldPoint(position);
+            this.offset = this.transform.position - Camera.main.ScreenToWorldPoint(position);
         }
     }
 
@@ -50,11 +48,8 @@ public class DragManager : MonoBehaviour
     {
         if (this.isMoving && this.canMove)
         {
-            float x = Input.mousePosition.x;
-            float y = Input.mousePosition.y;
-            Vector3 position = new Vector3(x, y, this.screenPoint.z);
-            Vector3 vector = Camera.main.ScreenToWorldPoint(position) + this.offset;
-            base.transform.position = vector;
+            Vector3 position = new Vector3(Input.mousePosition.x, Input.mousePosition.y, this.screenPoint.z);
+            this.transform.position = Camera.main.ScreenToWorldPoint(position) + this.offset;
         }
     }
 
@@ -66,10 +61,10 @@ public class DragManager : MonoBehaviour
     {
         this.isMoving = false;
         // On release the block snaps to the boxColl position.
-        base.gameObject.transform.position = this.boxColl.transform.position;
+        this.gameObject.transform.position = this.boxColl.transform.position;
         // The 0.2 s delay happens before the fixture is rebuilt; if a new drag starts in that gap,
         // createStopper does nothing.
-        base.Invoke("createStopper", 0.2f);
+        Invoke("createStopper", 0.2f);
     }
 
     private void createStopper()

@@ -41,6 +41,6 @@ public class DuckyScript : MonoBehaviour
     {
         // The voice always uses currentDucky, even in the TGS_VER build where the sprite came from
         // tgsDuckey.
-        base.GetComponent<DuckyVoiceManager>().PlayDeadVoice(this.saveData.GetComponent<SaveDataManager>().currentDucky);
+        this.GetComponent<DuckyVoiceManager>().PlayDeadVoice(this.saveData.GetComponent<SaveDataManager>().currentDucky);
     }
 }

@@ -9,7 +9,6 @@ public class ScaleManagerForGoal : MonoBehaviour {
 	void Start () {
 
 		Vector3 parentScale = transform.lossyScale;
-		Vector3 localScale = transform.localScale;
 		// Scale grows in x and shrinks in y as the world scale moves from 2; at lossy scale 3 with
 		// margin 0.1, x becomes defaultScale.x + 0.1.
 		transform.localScale = new Vector3(defaultScale.x + defaultMargin.x * (parentScale.x - 2), defaultScale.y - defaultMargin.y * (parentScale.y - 2), defaultScale.z);

@@ -11,7 +11,6 @@ public class ScaleManagerForShadow : MonoBehaviour {
 	void Update () {
 
 		Vector3 parentScale = transform.lossyScale;
-		Vector3 localScale = transform.localScale;
 		
 		// Runs every frame, also in the editor, so the shadow keeps pace with parent scaling; at
 		// lossy scale 2 it shrinks to 0.976.
